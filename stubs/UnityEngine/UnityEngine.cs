@@ -132,8 +132,10 @@ namespace UnityEngine
             Vector3 step = new Vector3(position.x - transform.position.x, position.y - transform.position.y);
             transform.position += step;
             Collider2D own = GetComponent<Collider2D>();
+            if (own == null)
+                return;
             foreach (Collider2D other in Physics2D.Colliders())
-                if (own != null && other != own && !other.isTrigger && other.attachedRigidbody != null && own.Overlaps(other))
+                if (other != own && !other.isTrigger && other.attachedRigidbody != null && own.Overlaps(other))
                     other.transform.position += step;
         }
     }
@@ -174,7 +176,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float fixedDeltaTime = 0.02f;
-        public static float time;
+        internal static int frameCount;
+        // The clock: one fixed step a frame, counted rather than summed so that it does not drift.
+        public static float time => frameCount * fixedDeltaTime;
     }
 
     public static class Application
@@ -192,7 +196,7 @@ namespace UnityEngine.SceneManagement
         // The builder of each build index's scene, registered by the example.
         public static Dictionary<int, Action> builders = new Dictionary<int, Action>();
         public static int activeBuildIndex = -1;
-        static int pending = -1, frameCount;
+        static int pending = -1;
 
         public static void LoadScene(int sceneBuildIndex) => pending = sceneBuildIndex;
 
@@ -228,7 +232,7 @@ namespace UnityEngine.SceneManagement
                 foreach (Collider2D other in colliders)
                     if (other != trigger && trigger.Overlaps(other))
                         trigger.gameObject.SendMessage("OnTriggerStay2D", other);
-            Time.time = ++frameCount * Time.fixedDeltaTime;
+            Time.frameCount++;
             Input.EndFrame();
             if (pending >= 0)
                 Build(pending);
