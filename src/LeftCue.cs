@@ -27,11 +27,11 @@ public class LeftCue : CueBehaviour
                 if (transform.position.x < extrudedPosition) {
                     // Each physics step moves pushSpeed × fixedDeltaTime. For example, 30 × 0.02 =
                     // 0.6 units per step, so a 3-unit push takes 5 steps.
-                    float yDistance = pushSpeed * Time.fixedDeltaTime;
+                    float xDistance = pushSpeed * Time.fixedDeltaTime;
                     // The last step is clamped so the cue stops exactly at extrudedPosition and
                     // never overshoots.
-                    if (transform.position.x + yDistance <= extrudedPosition)
-                        rigidBody.MovePosition(transform.position + new Vector3(yDistance, 0));
+                    if (transform.position.x + xDistance <= extrudedPosition)
+                        rigidBody.MovePosition(transform.position + new Vector3(xDistance, 0));
                     else {
                         rigidBody.MovePosition(new Vector2(extrudedPosition, transform.position.y));
                         currentState = CueStates.extruded;
@@ -49,9 +49,9 @@ public class LeftCue : CueBehaviour
                 if (transform.position.x > restPosition) {
                     // returnSpeed is negative, so this is a leftward step. For example, -20 × 0.02
                     // = -0.4, so a 3-unit return takes about 8 steps.
-                    float yDistance = returnSpeed * Time.fixedDeltaTime;
-                    if (transform.position.x + yDistance >= restPosition)
-                        rigidBody.MovePosition(transform.position + new Vector3(yDistance, 0));
+                    float xDistance = returnSpeed * Time.fixedDeltaTime;
+                    if (transform.position.x + xDistance >= restPosition)
+                        rigidBody.MovePosition(transform.position + new Vector3(xDistance, 0));
                     else {
                         rigidBody.MovePosition(new Vector2(restPosition, transform.position.y));
                         currentState = CueStates.rest;

@@ -27,10 +27,10 @@ public class RightCue : CueBehaviour
                 if (transform.position.x > extrudedPosition) {
                     // The sign is flipped so the step is negative, i.e. leftward. For example, -30
                     // × 0.02 = -0.6 units per step.
-                    float yDistance = -pushSpeed * Time.fixedDeltaTime;
+                    float xDistance = -pushSpeed * Time.fixedDeltaTime;
                     // The last step is clamped so the cue stops exactly at extrudedPosition.
-                    if (transform.position.x + yDistance >= extrudedPosition)
-                        rigidBody.MovePosition(transform.position + new Vector3(yDistance, 0));
+                    if (transform.position.x + xDistance >= extrudedPosition)
+                        rigidBody.MovePosition(transform.position + new Vector3(xDistance, 0));
                     else { 
                         rigidBody.MovePosition(new Vector2(extrudedPosition, transform.position.y));
                         currentState = CueStates.extruded;
@@ -47,9 +47,9 @@ public class RightCue : CueBehaviour
                 if (transform.position.x < restPosition) {
                     // returnSpeed is negative, so negating it moves the cue rightward back toward
                     // its rest position, 0.4 units per step at 0.02.
-                    float yDistance = -returnSpeed * Time.fixedDeltaTime;
-                    if (transform.position.x + yDistance <= restPosition)
-                        rigidBody.MovePosition(transform.position + new Vector3(yDistance, 0));
+                    float xDistance = -returnSpeed * Time.fixedDeltaTime;
+                    if (transform.position.x + xDistance <= restPosition)
+                        rigidBody.MovePosition(transform.position + new Vector3(xDistance, 0));
                     else {
                         rigidBody.MovePosition(new Vector2(restPosition, transform.position.y));
                         currentState = CueStates.rest;
