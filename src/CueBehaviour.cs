@@ -13,7 +13,7 @@ public class CueBehaviour : MonoBehaviour
 
     protected Rigidbody2D rigidBody;
     protected Rigidbody2D birdRigidBody;
-    public CueBehaviour.CueStates currentState;
+    public CueStates currentState;
 
     protected float forceMagnitude = 1000f;
     protected float restPosition = -5f;

@@ -18,7 +18,7 @@ public class GameManager : MonoBehaviour
             GameObject cueObj = cueObjects[i];
             // Each "Cue" object needs exactly one Collider2D. A second entry for the same collider
             // throws on Add, and a missing collider gives a null key, which also throws.
-            cuesByCollider.Add(cueObj.GetComponent<Collider2D>(), cueObj.gameObject.GetComponent<CueBehaviour>()); 
+            cuesByCollider.Add(cueObj.GetComponent<Collider2D>(), cueObj.GetComponent<CueBehaviour>()); 
         }
     }
 

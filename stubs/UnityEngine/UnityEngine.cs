@@ -40,7 +40,6 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         public string tag = "Untagged";
         public Transform transform;
-        public GameObject gameObject => this;
 
         public GameObject()
         {
