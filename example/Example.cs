@@ -56,7 +56,7 @@ public static class Example
         string line;
         while ((line = Console.ReadLine()) != null) {
             List<string> words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
-            int frames = 1;
+            int frames;
             if (words.Count > 0 && int.TryParse(words[0], out frames))
                 words.RemoveAt(0);
             else
